@@ -1,0 +1,102 @@
+using UnityEngine;
+
+public class MapInput : MonoBehaviour 
+{
+	private float minY;
+	private float maxY;
+	private Vector3 startPosition = Vector3.zero;
+	private Vector3 pos = Vector3.zero;
+	private float iTouchStateFlag;
+	private TweenScale towerBuilder;
+	private TweenScale towerInfo;
+	
+	
+	void Awake()
+	{
+		towerBuilder = GameObject.Find("TowerBuilder(Clone)").GetComponent<TweenScale>();
+		towerInfo = GameObject.Find("TowerInfo(Clone)").GetComponent<TweenScale>();
+
+		ResizeSpriteToScreen();
+		Calculate();
+	}
+	
+	void Update() 
+	{
+		if (UIPause.isPause)
+			return;
+		
+		if(iTouchStateFlag == 0 && Input.GetMouseButtonDown(0) && Time.timeScale ==1)
+		{
+			iTouchStateFlag = 1;
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			RaycastHit hit; 
+			Physics.Raycast (ray, out hit, 300, 1);
+			startPosition = hit.point;
+		}
+		
+		if(iTouchStateFlag == 1)
+		{
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			RaycastHit hit;
+			Physics.Raycast (ray, out hit, 300, 1);
+			Vector3 p = hit.point;
+			
+			
+			pos += startPosition - p;
+			Move();
+		}
+		
+		if(Input.GetMouseButtonUp(0))
+		{
+			iTouchStateFlag = 0;
+		}
+	}
+	
+	void Calculate()
+	{
+		Vector3 p = Camera.main.transform.position;
+		Camera.main.transform.position = Vector3.zero;
+		Renderer render = gameObject.GetComponent<Renderer>();
+		float cameraHeight = Camera.main.orthographicSize;
+		float cameraWidth = cameraHeight * (Screen.width / (float)Screen.height) * 1.1f;
+		float width = 13.3f;
+		float height = 10;
+    	Vector2 wh = new Vector2(width, height);
+    	minY = cameraHeight - wh.y / 2.0f;
+    	maxY = wh.y / 2.0f - cameraHeight;
+    	Camera.main.transform.position = p;
+	}
+	
+	void Move()
+	{
+		pos.z = Camera.main.transform.position.z;
+		pos.x = 0;    	
+		pos.y = Mathf.Clamp(pos.y, minY, maxY);
+		Camera.main.transform.position = pos;
+	}
+	
+	void OnMouseUp()
+	{
+		towerBuilder.ResetToBeginning();
+		towerInfo.ResetToBeginning();
+	}
+	
+	void ResizeSpriteToScreen() 
+	{
+		var sr = GetComponent<SpriteRenderer>();
+		
+		if (sr == null) 
+		  return;
+
+		var ww = 20.48f;
+
+		transform.localScale = Vector3.one * 0.65f;
+
+		var wwWorldScreenHeight = Camera.main.orthographicSize * 2f;
+		var wwWorldScreenWidth = wwWorldScreenHeight / Screen.height * Screen.width;
+
+		var scale = 0.65f / (wwWorldScreenWidth / ww);
+
+        Camera.main.orthographicSize = (4.992f * scale);
+	}
+}

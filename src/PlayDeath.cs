@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayDeath : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+        GameSoundController.instance.PlayDeath();
+    }
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class QuagmireBooster : MonoBehaviour {
+
+	/// <summary>
+	/// isSelected is static, so it stays true across scenes if a round ends while aiming.
+	/// </summary>
+	public static bool isSelected = false;
+
+	public UnityEngine.UI.Button button;
+	public UnityEngine.UI.Text countText;
+	public TweenScale twAlpha;
+	
+    public GameObject prefab;
+
+	bool touch;
+	int count = 0;
+
+	// Use this for initialization
+	void Start () {
+		if (WorldController.isPVP) {
+			gameObject.SetActive(false);
+		}
+		count = PlayerPrefs.GetInt("Quagmire", 0);
+        countText.text = count + "";
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        button.interactable = count > 0;
+		if (!isSelected) {
+			return;
+		}
+		// GetTouch(0) throws when there is no active touch while selected.
+		touch = UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
+		
+		if (!touch) {
+			if (Input.GetMouseButtonDown(0)) {
+				
+				RaycastHit2D hit;
+				
+				hit = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, Mathf.Infinity, 1<<4);
+				if (hit.transform == null)
+					return;
+				
+				// Unlike the meteor, a hit on the mudboard is accepted here, and the prefab spawns
+				// at the exact hit point.
+				Instantiate(prefab, hit.point, Quaternion.identity);
+				isSelected = false;
+				twAlpha.ResetToBeginning();
+				twAlpha.enabled = false;
+
+				GameObject.Find("@PolyNav2D").GetComponent<PolygonCollider2D>().enabled = false;
+				count--;
+                countText.text = count + "";
+				// The decremented count is saved immediately, so a used quagmire is gone even if
+				// the round is lost.
+				PlayerPrefs.SetInt("Quagmire", count);
+			}
+		}
+	}
+
+	public void Click () {
+		if (!isSelected) {
+			isSelected = true;
+			twAlpha.ResetToBeginning();
+			twAlpha.PlayForward();
+			GameObject.Find("@PolyNav2D").GetComponent<PolygonCollider2D>().enabled = true;
+        } else {
+            isSelected = false;
+            twAlpha.ResetToBeginning();
+            twAlpha.enabled = false;
+			GameObject.Find("@PolyNav2D").GetComponent<PolygonCollider2D>().enabled = false;
+		}
+	}
+}
