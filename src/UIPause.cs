@@ -80,7 +80,7 @@ public class UIPause : MonoBehaviour {
 		// sub
 		Debug.Log("Mana Before : " + UIResources.instance.Mana);
 		Debug.Log("Energy Before : " + maxEnergy);
-		EnergyController.instance.SubEnergy(price);
+		EnergyController.instance.SubtractEnergy(price);
 		maxEnergy -= price;
 		Debug.Log("Energy Before : " + maxEnergy);
 		

@@ -111,7 +111,7 @@ public class UIVictory : MonoBehaviour {
 		}
 		// The stage is advanced before the scene reload so scene 1 loads the next stage.
 		WorldInput.level++;
-		EnergyController.instance.SubEnergy(mana);
+		EnergyController.instance.SubtractEnergy(mana);
 
 		Application.LoadLevel (1);
 	}
@@ -134,7 +134,7 @@ public class UIVictory : MonoBehaviour {
 			Close();
 			return;
 		}
-		EnergyController.instance.SubEnergy(mana);
+		EnergyController.instance.SubtractEnergy(mana);
 		Resources.UnloadUnusedAssets ();
 		Application.LoadLevel (1);
 	}

@@ -187,14 +187,14 @@ public class WorldController : MonoBehaviour
                 currentHero = Instantiate(Resources.Load("Heroes/Hero")) as GameObject;
                 currentHero.GetComponent<HeroController>().healthBar2 = healthBar;
                 HeroController.instance = currentHero.GetComponent<HeroController>();
-                PhotonConnecter.selectedHero1 = currentHero;
+                PVPState.selectedHero1 = currentHero;
             }
             else
             {
                 currentHero = Instantiate(Resources.Load("Heroes/Hero")) as GameObject;
                 currentHero.GetComponent<HeroController>().healthBar2 = healthBar;
                 HeroController.instance = currentHero.GetComponent<HeroController>();
-                PhotonConnecter.selectedHero1 = currentHero;
+                PVPState.selectedHero1 = currentHero;
             }
             currentHero.SetActive(true);
             currentHero.tag = "heropvp1";
@@ -204,7 +204,7 @@ public class WorldController : MonoBehaviour
             {
                 GameObject pvpHero = Instantiate(Resources.Load("Heroes/HeroPvp")) as GameObject;
                 pvpHero.GetComponent<HeroController>().healthBar2 = healthBar;
-                PhotonConnecter.selectedHero2 = pvpHero;
+                PVPState.selectedHero2 = pvpHero;
                 pvpHero.SetActive(true);
                 pvpHero.tag = "heropvp2";
                 HeroController.pvpinstance = pvpHero.GetComponent<HeroController>();
@@ -213,7 +213,7 @@ public class WorldController : MonoBehaviour
             {
                 GameObject pvpHero = Instantiate(Resources.Load("Heroes/HeroPvp")) as GameObject;
                 pvpHero.GetComponent<HeroController>().healthBar2 = healthBar;
-                PhotonConnecter.selectedHero2 = pvpHero;
+                PVPState.selectedHero2 = pvpHero;
                 pvpHero.SetActive(true);
                 pvpHero.tag = "heropvp2";
                 HeroController.pvpinstance = pvpHero.GetComponent<HeroController>();
@@ -355,7 +355,7 @@ public class WorldController : MonoBehaviour
 			// timeScale == 1 limits the lose message to the first frame, because the next line
 			// immediately lowers timeScale.
 			if (isPVP && isOnline && Time.timeScale == 1) {
-				PhotonConnecter.instance.SendLoseToOpponent ();
+				PVPState.instance.SendLoseToOpponent ();
 			}
             isLose = true;
 			Time.timeScale = Mathf.Max(Time.timeScale - 0.01f, 0);

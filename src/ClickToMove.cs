@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class ClickToMove : MonoBehaviour {
+
+	public static bool isHeroMove;
+
+	void Update () {
+		HeroController hero = GetComponent<HeroController>();
+		if (hero != HeroController.instance || hero.isDead || !Input.GetMouseButtonDown(0)) return;
+		if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) return;
+
+		// a tap on the battlefield
+		RaycastHit hit;
+		if (!Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 300, 1)) return;
+		PVPMove(hit.point);
+		if (WorldController.isPVP && WorldController.isOnline) {
+			PVPState.instance.SendMoveToOpponent(hit.point);
+		}
+	}
+
+	public void PVPMove (Vector3 position) {
+		isHeroMove = true;
+		GetComponent<HeroController>().Move();
+		GetComponent<PolyNavAgent>().SetDestination(position, OnArrived);
+	}
+
+	void OnArrived (bool reached) {
+		isHeroMove = false;
+		GetComponent<HeroController>().Idle();
+	}
+}

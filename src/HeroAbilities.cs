@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HeroAbilities : MonoBehaviour {
+
+	public static bool isPowerAttack;
+}
