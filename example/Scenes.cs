@@ -399,7 +399,7 @@ public static class Scenes {
 		spawn.level = level;
 		spawn.waves = waves;
 		Make("Exit" + level, root, 6, y);
-		for (int x = -3; x <= 3; x += 3) {
+		foreach (float x in new[] { -5.5f, 0, 5.5f }) {
 			foreach (float side in new[] { 1f, -1f }) {
 				GameObject flag = Make("Flag" + (++flags), root, x, y + side);
 				Add<FlagClick>(flag);

@@ -23,6 +23,7 @@ public class PhotonView : MonoBehaviour
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
 		PhotonNetwork.sent.Add(new KeyValuePair<string, object[]>(methodName, parameters));
+		Engine.output("to the opponent: " + methodName + "(" + string.Join(", ", parameters) + ")");
 	}
 }
 
