@@ -265,6 +265,7 @@ public static class Scenes {
 			Add<SortingLayerExposer>(button).SortingLayerName = "UI";
 			builder.towerPrefab = Prefab("Tower" + n);
 			Art(button);
+			Add<BoxCollider>(button);
 		}
 		return root;
 	}
@@ -279,6 +280,7 @@ public static class Scenes {
 			menu.costLabel = Add<TextMesh>(menu.gameObject);
 			menu.upgradeSprite = Blank("upgrade");
 			menu.lockSprite = Blank("lock");
+			Add<BoxCollider>(menu.gameObject);
 		}
 		return root;
 	}
@@ -288,6 +290,7 @@ public static class Scenes {
 		Attack attack = n == 3 ? Add<Tower3>(go) : Add<Attack>(go);
 		Add<Tower>(go);
 		Add<PhotonView>(go);
+		Add<BoxCollider>(go);
 		Art(go);
 		attack.id = n - 1;
 		int cost = (int)Stat("tower" + n + "Cost");
@@ -403,6 +406,7 @@ public static class Scenes {
 			foreach (float side in new[] { 1f, -1f }) {
 				GameObject flag = Make("Flag" + (++flags), root, x, y + side);
 				Add<FlagClick>(flag);
+				Add<BoxCollider>(flag);
 				Art(flag);
 			}
 		}

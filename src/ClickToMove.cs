@@ -11,7 +11,7 @@ public class ClickToMove : MonoBehaviour {
 
 		// a tap on the battlefield
 		RaycastHit hit;
-		if (!Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 300, 1)) return;
+		if (!Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 300, 1) || hit.collider.GetComponent<MapInput>() == null) return;
 		PVPMove(hit.point);
 		if (WorldController.isPVP && WorldController.isOnline) {
 			PVPState.instance.SendMoveToOpponent(hit.point);

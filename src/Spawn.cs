@@ -112,11 +112,11 @@ public class Spawn : MonoBehaviour
         }
 
 
-        if (currentWave < waves.Length)
+        if (!(WorldController.isPVP && WorldController.isOnline) && currentWave < waves.Length)
         {
             waveLabel.text = (currentWave + 1) + "/" + waves.Length;
         }
-        else
+        else if (!(WorldController.isPVP && WorldController.isOnline))
         {
             waveLabel.text = (currentWave) + "/" + waves.Length;
         }

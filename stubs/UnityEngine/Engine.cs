@@ -223,13 +223,13 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.Advance();
+			var calls = nextFrame.ToArray();
+			nextFrame.Clear();
 			foreach (var b in Live()) if (!b.started) { b.started = true; Send(b, "Start"); }
 			if (downTarget != null) foreach (var c in downTarget.components.ToArray()) if (c is MonoBehaviour && ((MonoBehaviour)c).live) Send((MonoBehaviour)c, "OnMouseDown");
 			if (upTarget != null) foreach (var c in upTarget.components.ToArray()) if (c is MonoBehaviour && ((MonoBehaviour)c).live) Send((MonoBehaviour)c, "OnMouseUp");
 			Input.Click();
 			foreach (var b in Live()) if (b.live && b.started) Send(b, "Update");
-			var calls = nextFrame.ToArray();
-			nextFrame.Clear();
 			foreach (var call in calls) call();
 			foreach (var co in coroutines.ToArray())
 			{

@@ -36,7 +36,7 @@ namespace UnityEngine
 		internal static void Release() { down = up = touching = overUI = false; clicked = null; key = KeyCode.None; }
 		internal static void Click()
 		{
-			if (clicked == null) return;
+			if (clicked == null || !clicked.activeInHierarchy) return;
 			var button = clicked.GetComponent<UI.Button>();
 			if (button != null && button.interactable) button.onClick.Invoke();
 			var toggle = clicked.GetComponent<UI.Toggle>();

@@ -1,0 +1,114 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Game;
+
+public class DuelTests
+{
+	static void Online(params (string key, int value)[] prefs)
+	{
+		Start(prefs);
+		PhotonNetwork.opponentWaiting = true;
+		Tap("Buttons/DuelButton");
+		Engine.Run(0.3f);
+		Assert.True(WorldController.isPVP && WorldController.isOnline);
+	}
+
+	static object[] Sent(string method) { return PhotonNetwork.sent.Last(call => call.Key == method).Value; }
+
+	static string BuildTower()
+	{
+		Tap("Flag1");
+		Tap("TowerBuilder(Clone)/Build1");
+		return (string)Find("Tower1(Clone)").GetComponent<PhotonView>().instantiationData[0];
+	}
+
+	[Fact]
+	public void D1_Bot_TwoLanesTwoHeroesBoostersAndPauseHidden()
+	{
+		Start();
+		Tap("Buttons/DuelButton");
+		Engine.Run(1.2f);
+		Assert.True(Active("PvpBot(Clone)") && Active("Hero(Clone)") && Active("HeroPvp(Clone)"));
+		Assert.Equal(2, Object.FindObjectsOfType<PolyNav2D>().Length);
+		Assert.False(Active("Attack") || Active("MudBoard") || Active("Pause"));
+		Assert.Equal(new[] { "PvP1", "PvP2" }, Enemy.enemies.Select(e => e.level).Distinct().OrderBy(l => l));
+	}
+
+	[Fact]
+	public void D1_PauseInDuel_OpensExitPanel()
+	{
+		Start();
+		Tap("Buttons/DuelButton");
+		Engine.Frame();
+		GameObject pause = Find("Pause");
+		Engine.Frame();
+		Assert.False(pause.activeSelf);
+		pause.GetComponent<Button>().onClick.Invoke();
+		Assert.True(Active("ExitPanel"));
+		Assert.False(Active("PauseMenu"));
+	}
+
+	[Fact]
+	public void D2_Online_ConnecterWorldLabelAndNamedTower()
+	{
+		Online();
+		Assert.True(Active("PhotonConnecter(Clone)") && Active("Pvp(Clone)"));
+		Assert.Equal("1/\u221E", Text("World/Waves"));
+		Assert.StartsWith("Tower", BuildTower());
+	}
+
+	[Fact]
+	public void D2_SendsUpgradeSellMoveAndLose()
+	{
+		Online(("Tower0", 1));
+		string name = BuildTower();
+		Tap("Tower1(Clone)");
+		Tap("TowerInfo(Clone)/Upgrade");
+		Assert.Equal(name, Sent("UpdateTower")[0]);
+		Engine.Run(0.3f);
+		Tap("Tower1(Clone)");
+		Tap("TowerInfo(Clone)/Sell");
+		Assert.Equal(name, Sent("DeleteTower")[0]);
+		Engine.Run(0.3f);
+		Vector3 point = Camera.main.WorldToScreenPoint(new Vector3(2, 0, 0));
+		Engine.Tap(point.x, point.y);
+		Assert.Equal(2f, ((Vector3)Sent("UpdateHeroMove")[0]).x, 2);
+		WorldController.lives = 0;
+		Engine.Frame();
+		Assert.Equal(true, Sent("UpdateNewPlayer")[0]);
+	}
+
+	[Fact]
+	public void D2_ReceivesOpponentCalls()
+	{
+		Online();
+		string name = BuildTower();
+		GameObject connecter = Find("PhotonConnecter(Clone)");
+		PhotonNetwork.Receive(connecter, "UpdateTower", name);
+		Assert.Equal(1, Find("Tower1(Clone)").GetComponent<Attack>().level);
+		PhotonNetwork.Receive(connecter, "DeleteTower", name);
+		Engine.Frame();
+		Assert.False(Active("Tower1(Clone)"));
+		PhotonNetwork.Receive(connecter, "UpdateHeroMove", new Vector3(3, -2, 0));
+		Engine.Run(3);
+		Assert.Equal(new Vector3(3, -2, 0), Find("HeroPvp(Clone)").transform.position);
+		PhotonNetwork.Receive(Find("HeroPvp(Clone)"), "ResetPosition", new Vector3(1, 1, 0));
+		Assert.Equal(new Vector3(1, 1, 0), Find("HeroPvp(Clone)").transform.position);
+		PhotonNetwork.Receive(connecter, "UpdateNewPlayer", true);
+		Engine.Frame();
+		Assert.True(Active("Victory/Win"));
+	}
+
+	[Fact]
+	public void D2_OpponentLeavesWithLivesLeft_Wins()
+	{
+		Online();
+		PhotonNetwork.OpponentLeft();
+		Engine.Frame();
+		Assert.True(Active("Victory/Win"));
+		Assert.False(Active("Victory/ButtonsArea/Next"));
+		Assert.False(PhotonNetwork.connected);
+	}
+}
