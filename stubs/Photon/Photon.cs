@@ -8,7 +8,7 @@ using UnityEngine;
 public enum PhotonTargets { All, Others, MasterClient }
 public enum DisconnectCause { ExceptionOnConnect }
 public class PunRPC : System.Attribute { }
-public class PhotonMessageInfo { public PhotonPlayer sender; }
+public class PhotonMessageInfo { }
 
 public class PhotonPlayer
 {
@@ -77,7 +77,7 @@ public static class PhotonNetwork
 			var m = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (m == null || m.GetCustomAttribute<PunRPC>() == null) continue;
 			var args = new List<object>(parameters);
-			if (m.GetParameters().Length > args.Count) args.Add(new PhotonMessageInfo { sender = opponent });
+			if (m.GetParameters().Length > args.Count) args.Add(new PhotonMessageInfo());
 			m.Invoke(b, args.ToArray());
 		}
 	}
