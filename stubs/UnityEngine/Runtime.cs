@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Space, Escape, Return }
+	public enum KeyCode { None, Space }
 	public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer }
 	public class HideInInspector : System.Attribute { }
 
