@@ -338,6 +338,7 @@ public static class Scenes {
 		enemy.speed = Stat("enemySpeed");
 		enemy.gold = (int)Stat("enemyGold");
 		enemy.isAir = air;
+		enemy.slow = Stat("tower2Slow");
 		enemy.projectile = Prefab("EnemyAmmo");
 		Add<PolyNavAgent>(go);
 		Art(go);

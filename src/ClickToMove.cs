@@ -3,10 +3,14 @@ using UnityEngine;
 public class ClickToMove : MonoBehaviour {
 
 	public static bool isHeroMove;
+	bool menuOpen;
 
 	void Update () {
+		// a tap that a tower builder or tower menu serves does not move the hero
+		bool wasMenuOpen = menuOpen;
+		menuOpen = GameObject.Find("TowerBuilder(Clone)").transform.localScale != Vector3.zero || GameObject.Find("TowerInfo(Clone)").transform.localScale != Vector3.zero;
 		HeroController hero = GetComponent<HeroController>();
-		if (hero != HeroController.instance || hero.isDead || !Input.GetMouseButtonDown(0)) return;
+		if (hero != HeroController.instance || hero.isDead || !Input.GetMouseButtonDown(0) || wasMenuOpen) return;
 		if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) return;
 
 		// a tap on the battlefield
@@ -27,5 +31,9 @@ public class ClickToMove : MonoBehaviour {
 	void OnArrived (bool reached) {
 		isHeroMove = false;
 		GetComponent<HeroController>().Idle();
+	}
+
+	void OnDestroy () {
+		isHeroMove = false;
 	}
 }

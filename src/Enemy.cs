@@ -13,6 +13,7 @@ public class Enemy : MonoBehaviour {
 	public int gold;
 	public bool isAir;
 	public GameObject projectile;
+	public float slow;
 
 	[HideInInspector]
 	public string level;
@@ -32,6 +33,13 @@ public class Enemy : MonoBehaviour {
 	}
 
 	void Update () {
+		// a ground enemy on a glue walks at speed times slow
+		float factor = 1;
+		foreach (Glue glue in FindObjectsOfType<Glue>()) {
+			if (!isAir && Vector3.Distance(glue.transform.position, transform.position) <= glue.GetComponent<SpriteRenderer>().sprite.bounds.size.x * glue.transform.localScale.x / 2) factor = slow;
+		}
+		GetComponent<PolyNavAgent>().maxSpeed = speed * factor;
+
 		if (fireTimer > Time.timeSinceLevelLoad) return;
 
 		// shoot the first live hero in range

@@ -26,12 +26,12 @@ public class PVPState : Photon.PunBehaviour
 
     public void SendUpgradeToOpponent(string towerName)
     {
-        selectedObj.GetComponent<PhotonView>().RPC("UpdateTower", PhotonTargets.Others, towerName);
+        photonView.RPC("UpdateTower", PhotonTargets.Others, towerName);
     }
 
     public void SendDeleteToOpponent(string towerName)
     {
-        selectedObj.GetComponent<PhotonView>().RPC("DeleteTower", PhotonTargets.Others, towerName);
+        photonView.RPC("DeleteTower", PhotonTargets.Others, towerName);
     }
 
     public void SendLoseToOpponent()

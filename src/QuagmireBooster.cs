@@ -3,7 +3,7 @@ using UnityEngine;
 public class QuagmireBooster : MonoBehaviour {
 
 	/// <summary>
-	/// isSelected is static, so it stays true across scenes if a round ends while aiming.
+	/// isSelected is static; Start clears it, so each battle starts not aiming.
 	/// </summary>
 	public static bool isSelected = false;
 
@@ -18,6 +18,7 @@ public class QuagmireBooster : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		isSelected = false;
 		if (WorldController.isPVP) {
 			gameObject.SetActive(false);
 		}

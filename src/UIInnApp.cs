@@ -7,6 +7,10 @@ public class UIInnApp : MonoBehaviour {
 		UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFlowFinishedAction;
 	}
 
+	void OnDestroy () {
+		UM_InAppPurchaseManager.Client.OnPurchaseFinished -= OnPurchaseFlowFinishedAction;
+	}
+
 	public void Open () {
 		MenuAnimationScript.instance.TutClick();
 		if (Tutorials.isTutOpen == true) 

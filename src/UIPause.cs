@@ -40,6 +40,7 @@ public class UIPause : MonoBehaviour {
 		
 		// active
 		isPause = false;
+		Time.timeScale = 1;
 	}
 
 	public void OnMute (bool isSound) {
@@ -58,6 +59,7 @@ public class UIPause : MonoBehaviour {
 		
 		// active
 		isPause = true;
+		Time.timeScale = 0;
 	}
 	
 	public void Restart(){
@@ -86,6 +88,7 @@ public class UIPause : MonoBehaviour {
 		
 		// next
 		gameObject.SetActive(false);
+		isPause = false;
 		Application.LoadLevel(1);
 	}
 }

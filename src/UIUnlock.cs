@@ -21,8 +21,8 @@ public class UIUnlock : MonoBehaviour {
 		if (WorldController.isPVP) {
 			GameObject.Find("Pause").SetActive(false);
 		}
-		// Stages not listed close the panel at once and never pause the game.
-		if (!Extensions.Contains(levels, WorldInput.level)) {
+		// Duels and stages not listed close the panel at once and never pause the game.
+		if (WorldController.isPVP || !Extensions.Contains(levels, WorldInput.level)) {
 			gameObject.SetActive(false);
 			return;}
 

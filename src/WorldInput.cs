@@ -112,9 +112,11 @@ public class WorldInput : MonoBehaviour {
 	void LoadLevel () {
 		if (isOpen) {
 			var pendingObjs = GameObject.FindGameObjectsWithTag ("Panel");
-			// An active object tagged "Panel" aborts the load with no energy spent. pending stays
-			// true, so no new load can start from this button.
+			// An active object tagged "Panel" aborts the load with no energy spent; the button is
+			// left ready for a new tap.
 			if (pendingObjs.Length > 0) {
+				pending = false;
+				onScreen = true;
 				return;
 			}
 			level = _level;

@@ -7,7 +7,7 @@ public class BattleTests
 {
 	static Vector3 Screen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
 	static void TapAt(Vector3 world) { Vector3 p = Screen(world); Engine.Tap(p.x, p.y); }
-	static void Build(string flag, int tower) { Tap(flag); Tap("TowerBuilder(Clone)/Build" + tower); }
+	static void Build(string flag, int tower) { Open(flag); Tap("TowerBuilder(Clone)/Build" + tower); }
 
 	[Fact]
 	public void B1_Setup_WorldHeroLivesGoldVolumeTutorial()
@@ -121,7 +121,7 @@ public class BattleTests
 	{
 		Play(10);
 		Build("Flag4", 4);
-		Engine.Run(3);
+		Engine.Run(2.8f);
 		Enemy.enemies[1].transform.position = Enemy.enemies[0].transform.position - Vector3.right * 0.5f;
 		Engine.Run(1);
 		Assert.Equal(60, Enemy.enemies[0].health);
@@ -134,14 +134,14 @@ public class BattleTests
 	{
 		Play(0, ("Tower0", 1));
 		Build("Flag1", 1);
-		Tap("Tower1(Clone)");
+		Open("Tower1(Clone)");
 		Assert.Equal("Upgrade 70", Find("TowerInfo(Clone)/Upgrade").GetComponent<TextMesh>().text);
 		Tap("TowerInfo(Clone)/Upgrade");
 		Attack tower = Find("Tower1(Clone)").GetComponent<Attack>();
 		Assert.Equal(1, tower.level);
 		Assert.True(tower.levels[1].activeSelf && !tower.levels[0].activeSelf);
 		Assert.Equal(60, WorldController.gold);
-		Tap("Tower1(Clone)");
+		Open("Tower1(Clone)");
 		Assert.Equal("Sell 70", Find("TowerInfo(Clone)/Sell").GetComponent<TextMesh>().text);
 		Assert.Equal("lock", Find("TowerInfo(Clone)/Upgrade").GetComponent<SpriteRenderer>().sprite.name);
 		Tap("TowerInfo(Clone)/Upgrade");
@@ -158,7 +158,7 @@ public class BattleTests
 		Play(0, ("Tower0", 1));
 		Build("Flag1", 1);
 		WorldController.gold = 10;
-		Tap("Tower1(Clone)");
+		Open("Tower1(Clone)");
 		Tap("TowerInfo(Clone)/Upgrade");
 		Assert.True(Active("World/CoinsError"));
 		Assert.Equal(0, Find("Tower1(Clone)").GetComponent<Attack>().level);
@@ -178,6 +178,14 @@ public class BattleTests
 		Engine.Run(3);
 		Assert.Equal(new Vector3(3, -2, 0), hero.transform.position);
 		Assert.False(ClickToMove.isHeroMove);
+		Build("Flag1", 1);
+		Assert.False(ClickToMove.isHeroMove);
+		// a level that ends while the hero walks
+		TapAt(new Vector3(-3, -2, 0));
+		Tap("Pause");
+		Tap("PauseMenu/Replay");
+		Engine.Run(6.5f);
+		Assert.True(Enemy.enemies[0].health < 100);
 	}
 
 	[Fact]
@@ -223,32 +231,49 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B9_Quagmire_PlacedAtTap()
+	public void B9_Quagmire_PlacedAtTapSlowsEnemies_NextBattleNotAiming()
 	{
 		Play(0, ("Quagmire", 2));
+		Engine.Run(1);
+		Enemy enemy = Enemy.enemies[0];
 		Tap("Attack/QuagmireBooster");
-		TapAt(new Vector3(1, 1, 0));
+		TapAt(enemy.transform.position + Vector3.right * 0.3f);
 		Assert.Equal(1, PlayerPrefs.GetInt("Quagmire"));
 		Assert.Equal("1", Text("Attack/QuagmireBooster/Count"));
-		Assert.Equal(1, Find("Quagmire(Clone)").transform.position.x, 1);
+		float x = enemy.transform.position.x;
+		Engine.Run(0.3f);
+		Assert.Equal(x + 0.3f * 0.5f, enemy.transform.position.x, 2);
+		Tap("Attack/QuagmireBooster");
+		Tap("Pause");
+		Tap("PauseMenu/Replay");
+		Engine.Frame();
+		TapAt(new Vector3(4.5f, 2.8f, 0));
+		Assert.Equal(1, PlayerPrefs.GetInt("Quagmire"));
 	}
 
 	[Fact]
-	public void B10_Pause_BackMuteReplay()
+	public void B10_Pause_StopsTheGameBackMuteReplay()
 	{
 		Play(0);
+		Engine.Run(1);
 		Tap("Pause");
-		Assert.True(UIPause.isPause);
+		Vector3 enemy = Enemy.enemies[0].transform.position;
+		Engine.Run(20);
+		Assert.Equal(enemy, Enemy.enemies[0].transform.position);
+		Assert.Equal("1/2", Text("World/Waves"));
 		Tap("PauseMenu/Mute");
 		Assert.Equal(1, PlayerPrefs.GetInt("isSound"));
 		Assert.Equal(0, AudioListener.volume);
 		Tap("PauseMenu/Back");
 		Assert.False(UIPause.isPause || Active("PauseMenu"));
+		Assert.Equal(1, Time.timeScale);
 		Tap("Pause");
 		Tap("PauseMenu/Replay");
 		Engine.Frame();
 		Assert.Equal(500 - 22, PlayerPrefs.GetInt("Mana"));
 		Assert.True(Active("level-1(Clone)"));
+		Engine.Drag(640, 300, 640, 400);
+		Assert.True(Camera.main.transform.position.y < 0);
 	}
 
 	[Fact]

@@ -15,11 +15,17 @@ public class DuelTests
 		Assert.True(WorldController.isPVP && WorldController.isOnline);
 	}
 
-	static object[] Sent(string method) { return PhotonNetwork.sent.Last(call => call.Key == method).Value; }
+	// each call goes on PVPState's own view
+	static object[] Sent(string method)
+	{
+		var call = PhotonNetwork.sent.Last(c => c.method == method);
+		Assert.Equal("PhotonConnecter(Clone)", call.sender.name);
+		return call.parameters;
+	}
 
 	static string BuildTower()
 	{
-		Tap("Flag1");
+		Open("Flag1");
 		Tap("TowerBuilder(Clone)/Build1");
 		return (string)Find("Tower1(Clone)").GetComponent<PhotonView>().instantiationData[0];
 	}
@@ -28,11 +34,14 @@ public class DuelTests
 	public void D1_Bot_TwoLanesTwoHeroesBoostersAndPauseHidden()
 	{
 		Start();
+		// left over from a campaign pick of level 3, which has a new-thing panel
+		WorldInput.level = 2;
 		Tap("Buttons/DuelButton");
 		Engine.Run(1.2f);
 		Assert.True(Active("PvpBot(Clone)") && Active("Hero(Clone)") && Active("HeroPvp(Clone)"));
 		Assert.Equal(2, Object.FindObjectsOfType<PolyNav2D>().Length);
-		Assert.False(Active("Attack") || Active("MudBoard") || Active("Pause"));
+		Assert.False(Active("Attack") || Active("MudBoard") || Active("Pause") || Active("Unlock"));
+		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(new[] { "PvP1", "PvP2" }, Enemy.enemies.Select(e => e.level).Distinct().OrderBy(l => l));
 	}
 
@@ -64,11 +73,11 @@ public class DuelTests
 	{
 		Online(("Tower0", 1));
 		string name = BuildTower();
-		Tap("Tower1(Clone)");
+		Open("Tower1(Clone)");
 		Tap("TowerInfo(Clone)/Upgrade");
 		Assert.Equal(name, Sent("UpdateTower")[0]);
 		Engine.Run(0.3f);
-		Tap("Tower1(Clone)");
+		Open("Tower1(Clone)");
 		Tap("TowerInfo(Clone)/Sell");
 		Assert.Equal(name, Sent("DeleteTower")[0]);
 		Engine.Run(0.3f);

@@ -43,6 +43,8 @@ public static class Game
 	}
 
 	public static void Tap(string name) { Engine.Tap(Find(name)); }
+	// a tap that opens a tower builder or tower menu, then its opening (0.2 s), as a player waits
+	public static void Open(string name) { Tap(name); Engine.Run(0.2f); }
 	public static string Text(string name) { return Find(name).GetComponent<Text>().text; }
 	public static bool Active(string name) { return GameObject.Find(name) != null; }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Game;
@@ -79,6 +80,10 @@ public class MenuTests
 		Engine.Run(7);
 		Assert.Equal(75, UIResources.instance.Mana);
 		Assert.False(Active("World"));
+		Tap("Store/Close");
+		Tap("Levels/Level1");
+		Engine.Run(7);
+		Assert.True(Active("World"));
 	}
 
 	[Fact]
@@ -181,6 +186,10 @@ public class MenuTests
 		UM_InAppPurchaseManager.Client.Finish("crystal25", true);
 		Assert.Equal(325, UIResources.instance.Mana);
 		Assert.Equal(50, UIResources.instance.Crystal);
+		Engine.LoadLevel(0);
+		Tap("Buttons/StoreButton");
+		Tap("Store/gold1540");
+		Assert.Equal(2, log.Count(line => line == "Product gold1540 purchase Failed"));
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 // Stand-in for Photon networking (a game server, not rebuilt): no server is reachable here, so
 // connecting fails a frame later. The host's switch opponentWaiting serves one room where one
-// opponent waits; calls to the opponent are kept in sent, and the host delivers the opponent's.
+// opponent waits; calls to the opponent are kept in sent with the object whose view sent them,
+// and the host delivers the opponent's.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -22,7 +23,7 @@ public class PhotonView : MonoBehaviour
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
-		PhotonNetwork.sent.Add(new KeyValuePair<string, object[]>(methodName, parameters));
+		PhotonNetwork.sent.Add((gameObject, methodName, parameters));
 		Engine.output("to the opponent: " + methodName + "(" + string.Join(", ", parameters) + ")");
 	}
 }
@@ -31,7 +32,7 @@ public static class PhotonNetwork
 {
 	// host switch: one room where one opponent waits
 	public static bool opponentWaiting;
-	public static List<KeyValuePair<string, object[]>> sent = new List<KeyValuePair<string, object[]>>();
+	public static List<(GameObject sender, string method, object[] parameters)> sent = new List<(GameObject, string, object[])>();
 	public static bool connected, connecting, inRoom;
 	public static PhotonPlayer player = new PhotonPlayer(true);
 	static PhotonPlayer opponent = new PhotonPlayer(false);
