@@ -65,6 +65,7 @@ public static class Scenes {
 			input.lockPanel = locked;
 			input.mainCamera = camera;
 			Art(button);
+			Add<BoxCollider>(button);
 		}
 
 		GameObject heroes = Make("Heroes");

@@ -112,11 +112,12 @@ public class Spawn : MonoBehaviour
         }
 
 
-        if (!(WorldController.isPVP && WorldController.isOnline) && currentWave < waves.Length)
+        if (!(WorldController.isPVP && WorldController.isOnline))
+        if (currentWave < waves.Length)
         {
             waveLabel.text = (currentWave + 1) + "/" + waves.Length;
         }
-        else if (!(WorldController.isPVP && WorldController.isOnline))
+        else
         {
             waveLabel.text = (currentWave) + "/" + waves.Length;
         }

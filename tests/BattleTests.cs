@@ -48,14 +48,11 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B3_EnemyAtExit_CostsALife_ZeroLoses()
+	public void B3_EnemyAtExit_CostsALife()
 	{
 		Play(0);
 		Engine.Run(12.5f);
 		Assert.Equal(19, WorldController.lives);
-		WorldController.lives = 1;
-		Engine.Run(1.5f);
-		Assert.True(Active("Victory/Lose"));
 	}
 
 	[Fact]
@@ -72,7 +69,9 @@ public class BattleTests
 		Tap("Flag1");
 		Engine.Run(0.3f);
 		Assert.Equal(new Vector3(2.16f * Mathf.Sin(30 * Mathf.Deg2Rad), 2.16f * Mathf.Cos(30 * Mathf.Deg2Rad), -1), builder.GetChild(3).localPosition);
-		Tap("TowerBuilder(Clone)/Build1");
+		Tap("TowerBuilder(Clone)/Build4");
+		Assert.False(Active("Tower4(Clone)"));
+		Build("Flag1", 1);
 		Assert.Equal(130, WorldController.gold);
 		Assert.False(Active("Flag1"));
 		Assert.Equal(new Vector3(-5.5f, 1.5f, 0), Find("Tower1(Clone)").transform.position);

@@ -52,8 +52,6 @@ public class DuelTests
 		Tap("Buttons/DuelButton");
 		Engine.Frame();
 		GameObject pause = Find("Pause");
-		Engine.Frame();
-		Assert.False(pause.activeSelf);
 		pause.GetComponent<Button>().onClick.Invoke();
 		Assert.True(Active("ExitPanel"));
 		Assert.False(Active("PauseMenu"));

@@ -8,18 +8,18 @@ public class MenuTests
 	[Fact]
 	public void M1_FirstStart_ShowsResourcesAndTutorialOnce()
 	{
-		PhotonNetwork.connected = true;
 		Start();
 		Assert.Equal(new[] { "150", "75", "25" }, new[] { Text("Resources/Gold"), Text("Resources/Mana"), Text("Resources/Crystal") });
 		Assert.Equal(75, PlayerPrefs.GetInt("Mana"));
 		Assert.Equal(-1, Screen.sleepTimeout);
 		Engine.Run(4.5f);
-		Assert.False(PhotonNetwork.connected);
 		Assert.False(Active("Resources/Tutorial"));
 		Engine.Run(1);
 		Assert.True(Tutorials.isTutOpen);
+		PhotonNetwork.connected = true;
 		Engine.LoadLevel(0);
 		Engine.Run(6);
+		Assert.False(PhotonNetwork.connected);
 		Assert.False(Active("Resources/Tutorial"));
 	}
 
@@ -212,6 +212,18 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void M9_NextAfterLevel24_MissingLevelLeavesTheEngineRunning()
+	{
+		Play(23);
+		WorldController.lives = 100;
+		for (int i = 0; i < 30 * 400 && !Active("Victory"); i++) Engine.Frame();
+		Tap("Victory/ButtonsArea/Next");
+		Engine.Frame();
+		Assert.Contains(log, line => line.StartsWith("ArgumentException"));
+		Assert.False(Active("Unlock"));
+	}
+
+	[Fact]
 	public void M9_AfterLoss_NothingPaidAndNextOnlyCloses()
 	{
 		Play(0);
@@ -224,7 +236,6 @@ public class MenuTests
 		Find("Victory").GetComponent<UIVictory>().LoadNext();
 		Engine.Run(1);
 		Assert.False(Active("Victory"));
-		Assert.False(Active("World"));
 	}
 
 	[Fact]

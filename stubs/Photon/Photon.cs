@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public enum PhotonTargets { All, Others, MasterClient }
+public enum PhotonTargets { Others }
 public enum DisconnectCause { ExceptionOnConnect }
 public class PunRPC : System.Attribute { }
 public class PhotonMessageInfo { }

@@ -107,21 +107,26 @@ namespace UnityEngine
 		// Instantiate: copies the tree, public fields, references into the tree point at the copies
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
 			var map = new Dictionary<Object, Object>();
+			GameObject copy;
 			suspend++;
-			GameObject copy = Copy(source, null, map);
-			foreach (var pair in map)
+			try
 			{
-				var from = pair.Key as Component;
-				if (from == null || from is Transform) continue;
-				CopyFields(from, pair.Value, map);
-				if (from is Behaviour) ((Behaviour)pair.Value).enabledField = ((Behaviour)from).enabledField;
+				copy = Copy(source, null, map);
+				foreach (var pair in map)
+				{
+					var from = pair.Key as Component;
+					if (from == null || from is Transform) continue;
+					CopyFields(from, pair.Value, map);
+					if (from is Behaviour) ((Behaviour)pair.Value).enabledField = ((Behaviour)from).enabledField;
+				}
+				copy._name = source._name + "(Clone)";
+				if (position.HasValue) copy.transform.position = position.Value;
+				if (rotation.HasValue) copy.transform.rotation = rotation.Value;
 			}
-			copy._name = source._name + "(Clone)";
-			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
-			suspend--;
+			finally { suspend--; }
 			Refresh(copy, true);
 			return map[original];
 		}
@@ -262,8 +267,8 @@ namespace UnityEngine
 			Time.timeSinceLevelLoad = 0;
 			if (onLevelLoaded != null) onLevelLoaded(level);
 			suspend++;
-			scenes[level]();
-			suspend--;
+			try { scenes[level](); }
+			finally { suspend--; }
 			// objects wake in the order they were made
 			foreach (var go in objects.ToArray()) Refresh(go, false);
 		}
@@ -292,11 +297,12 @@ namespace UnityEngine
 			for (int i = 0; i < Mathf.RoundToInt(seconds * 30); i++) Frame();
 		}
 
+		// a UI object gets its listeners; any other is tapped where it stands on screen, as a finger would
 		public static void Tap(GameObject target)
 		{
-			bool ui = IsUI(target);
-			Vector3 point = ui || Camera.main == null ? Vector3.zero : Camera.main.WorldToScreenPoint(target.transform.position);
-			Press(point, ui, ui ? null : target, target);
+			if (IsUI(target)) { Press(Vector3.zero, true, null, target); return; }
+			Vector3 point = Camera.main.WorldToScreenPoint(target.transform.position);
+			Tap(point.x, point.y);
 		}
 
 		public static void Tap(float x, float y)

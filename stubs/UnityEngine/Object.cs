@@ -18,7 +18,6 @@ namespace UnityEngine
 		static bool Dead(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 		public static bool operator ==(Object a, Object b) { return Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !Dead(o); }
 		public override bool Equals(object o) { return o is Object && this == (Object)o; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
@@ -71,7 +70,7 @@ namespace UnityEngine
 
 		public bool activeSelf { get { return activeField; } }
 		public bool activeInHierarchy { get { return activeField && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeSelf; } set { SetActive(value); } }
+		public bool active { set { SetActive(value); } }
 		public void SetActive(bool value)
 		{
 			if (activeField == value) return;
@@ -126,10 +125,7 @@ namespace UnityEngine
 		internal GameObject go;
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() where T : class { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : class { return go.GetComponentsInChildren<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -161,7 +157,7 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Vector3 localEulerAngles;
 
-		public Transform parent { get { return parentField; } set { SetParent(value); } }
+		public Transform parent { get { return parentField; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 

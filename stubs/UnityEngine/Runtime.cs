@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum KeyCode { None, Space }
-	public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer }
+	public enum RuntimePlatform { Android, IPhonePlayer }
 	public class HideInInspector : System.Attribute { }
 
 	public class WaitForSeconds
@@ -127,12 +127,11 @@ namespace UnityEngine
 	{
 		public Vector3 point;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public static class Physics
 	{
-		// the nearest enabled box on the masked layers that a ray along +z meets
+		// the nearest enabled box on the masked layers that a ray along +z meets; a box scaled to zero is met by none
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
 		{
 			hit = new RaycastHit();
@@ -143,7 +142,7 @@ namespace UnityEngine
 				Vector3 s = box.transform.lossyScale, c = box.transform.position + Vector3.Scale(s, box.center);
 				Vector3 half = Vector3.Scale(s, box.size) / 2;
 				float front = c.z - System.Math.Abs(half.z), t = front - ray.origin.z;
-				if (System.Math.Abs(ray.origin.x - c.x) > System.Math.Abs(half.x) || System.Math.Abs(ray.origin.y - c.y) > System.Math.Abs(half.y) || t < 0 || t > best) continue;
+				if (System.Math.Abs(ray.origin.x - c.x) >= System.Math.Abs(half.x) || System.Math.Abs(ray.origin.y - c.y) >= System.Math.Abs(half.y) || t < 0 || t > best) continue;
 				best = t;
 				hit.point = new Vector3(ray.origin.x, ray.origin.y, front);
 				hit.collider = box;
@@ -173,7 +172,7 @@ namespace UnityEngine
 		internal override bool Contains(Vector2 p)
 		{
 			Vector3 s = transform.lossyScale, c = transform.position + Vector3.Scale(s, offset);
-			return System.Math.Abs(p.x - c.x) <= System.Math.Abs(size.x * s.x) / 2 && System.Math.Abs(p.y - c.y) <= System.Math.Abs(size.y * s.y) / 2;
+			return System.Math.Abs(p.x - c.x) < System.Math.Abs(size.x * s.x) / 2 && System.Math.Abs(p.y - c.y) < System.Math.Abs(size.y * s.y) / 2;
 		}
 	}
 	public class PolygonCollider2D : Collider2D
