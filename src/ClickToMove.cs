@@ -3,12 +3,19 @@ using UnityEngine;
 public class ClickToMove : MonoBehaviour {
 
 	public static bool isHeroMove;
+	Transform towerBuilder;
+	Transform towerInfo;
 	bool menuOpen;
+
+	void Awake () {
+		towerBuilder = GameObject.Find("TowerBuilder(Clone)").transform;
+		towerInfo = GameObject.Find("TowerInfo(Clone)").transform;
+	}
 
 	void Update () {
 		// a tap that a tower builder or tower menu serves does not move the hero
 		bool wasMenuOpen = menuOpen;
-		menuOpen = GameObject.Find("TowerBuilder(Clone)").transform.localScale != Vector3.zero || GameObject.Find("TowerInfo(Clone)").transform.localScale != Vector3.zero;
+		menuOpen = towerBuilder.localScale != Vector3.zero || towerInfo.localScale != Vector3.zero;
 		HeroController hero = GetComponent<HeroController>();
 		if (hero != HeroController.instance || hero.isDead || !Input.GetMouseButtonDown(0) || wasMenuOpen) return;
 		if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) return;
