@@ -18,7 +18,7 @@ public class ClickToMove : MonoBehaviour {
 		menuOpen = towerBuilder.localScale != Vector3.zero || towerInfo.localScale != Vector3.zero;
 		HeroController hero = GetComponent<HeroController>();
 		if (hero != HeroController.instance || hero.isDead || !Input.GetMouseButtonDown(0) || wasMenuOpen) return;
-		if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) return;
+		if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1)) return;
 
 		// a tap on the battlefield
 		RaycastHit hit;

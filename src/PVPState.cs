@@ -15,7 +15,7 @@ public class PVPState : Photon.PunBehaviour
 
 	public void DeleteTest(int towerId)
     {
-        selectedObj.GetComponent<PhotonView>().RPC("DeleteTest2", PhotonTargets.Others);
+        selectedObj.GetComponent<PhotonView>().RPC("DeleteTest2", PhotonTargets.Others, selectedObj.transform.position);
     }
 	
 	public void SendMoveToOpponent(Vector3 position)
@@ -52,7 +52,7 @@ public class PVPState : Photon.PunBehaviour
         PhotonView[] towers = FindObjectsOfType<PhotonView>();
         foreach (PhotonView tower in towers)
         {
-            if (towerName == tower.instantiationData[0] + string.Empty)
+            if (tower.instantiationData != null && towerName == tower.instantiationData[0] + string.Empty)
             {
                 Attack t = tower.GetComponent<Attack>(); 
                 t.spended += t.cost[t.level + 1] / 2;
@@ -70,7 +70,7 @@ public class PVPState : Photon.PunBehaviour
         PhotonView[] towers = FindObjectsOfType<PhotonView>(); 
         foreach (PhotonView tower in towers)
         {
-            if (towerName == tower.instantiationData[0] + string.Empty)
+            if (tower.instantiationData != null && towerName == tower.instantiationData[0] + string.Empty)
             {
                 Destroy(tower.gameObject); 
                 return;
@@ -104,9 +104,10 @@ public class PVPState : Photon.PunBehaviour
 		{
 			Time.timeScale = Mathf.Max(Time.timeScale - 0.01f, 0f);
 			if(Time.timeScale <= 0f)
+			{
 				Resources.UnloadUnusedAssets();
-			
-			Application.LoadLevel(0);
+				Application.LoadLevel(0);
+			}
 		}
     }
 }

@@ -32,8 +32,8 @@ public class QuagmireBooster : MonoBehaviour {
 		if (!isSelected) {
 			return;
 		}
-		// GetTouch(0) throws when there is no active touch while selected.
-		touch = UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
+		// Touch 0 is read only while a finger is down; else the mouse pointer (-1) is checked.
+		touch = UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1);
 		
 		if (!touch) {
 			if (Input.GetMouseButtonDown(0)) {

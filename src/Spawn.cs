@@ -140,7 +140,7 @@ public class Spawn : MonoBehaviour
         if (waveTimer > Time.timeSinceLevelLoad)
             return;
 
-        if (currentWave >= waves.Length && Enemy.enemies.Count == 0 && isWin == false)
+        if (currentWave >= waves.Length && Enemy.enemies.Count == 0 && isWin == false && WorldController.lives > 0)
         {
             isWin = true;
             PlayerPrefs.SetInt("Level" + (WorldInput.level + 1), 1);
@@ -176,6 +176,7 @@ public class Spawn : MonoBehaviour
                 return;
 
             waveTimer = Time.timeSinceLevelLoad + waveDelay;
+            return;
         }
 
 
@@ -203,6 +204,7 @@ public class Spawn : MonoBehaviour
         {
             for (int i = 0; i < enemies.count; i++)
             {
+                enemies.enemy.GetComponent<Enemy>().speed = enemies.speed;
                 SpawnEnemy(enemies.enemy);
                 yield return new WaitForSeconds(1);
             }

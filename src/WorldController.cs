@@ -361,8 +361,8 @@ public class WorldController : MonoBehaviour
 			Time.timeScale = Mathf.Max(Time.timeScale - 0.01f, 0);
 			if (Time.timeScale <= 0) {
 				Resources.UnloadUnusedAssets ();
+				Application.LoadLevel (0);
 			}
-			Application.LoadLevel (0);
         }
     }
 

@@ -124,6 +124,8 @@ public class WorldInput : MonoBehaviour {
 			// Energy is checked again after the 1.5 s delay because it may have changed.
 			if (UIResources.instance.Mana < manaCount) {
 				panel.SetActive (true);
+				pending = false;
+				onScreen = true;
 				return;
 			}
 			loader.SetActive (true);

@@ -37,14 +37,22 @@ public class BattleTests
 	public void B2_Waves_OneEnemyASecondNextWaveWhenAllGone()
 	{
 		Play(0);
+		// the second wave's enemies, of the same prefab, are faster
+		Object.FindObjectOfType<Spawn>().waves[1].interval[0].speed = 2;
 		Engine.Run(0.5f);
 		Assert.Equal("1/2", Text("World/Waves"));
 		Assert.Single(Enemy.enemies);
 		Engine.Run(1);
 		Assert.Equal(2, Enemy.enemies.Count);
+		Assert.Equal(1, Enemy.enemies[1].speed);
 		for (int i = 0; i < 30 * 40 && Text("World/Waves") == "1/2"; i++) Engine.Frame();
 		Assert.Equal("2/2", Text("World/Waves"));
+		// after the wave delay
+		Engine.Run(4.9f);
+		Assert.Empty(Enemy.enemies);
+		Engine.Run(0.2f);
 		Assert.Single(Enemy.enemies);
+		Assert.Equal(2, Enemy.enemies[0].speed);
 	}
 
 	[Fact]
@@ -53,6 +61,14 @@ public class BattleTests
 		Play(0);
 		Engine.Run(12.5f);
 		Assert.Equal(19, WorldController.lives);
+		// the last enemy takes the last life: the game slows to a stop, lost, next level still locked
+		for (int i = 0; i < 30 * 60 && !(Text("World/Waves") == "2/2" && Enemy.enemies.Count == 1 && Enemy.enemies[0].transform.position.x > 5.5f); i++) Engine.Frame();
+		WorldController.lives = 1;
+		Engine.Run(1);
+		Assert.True(Active("World") && Time.timeScale < 1);
+		Engine.Run(3);
+		Assert.True(Active("Victory/Lose"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Level1"));
 	}
 
 	[Fact]
@@ -223,6 +239,9 @@ public class BattleTests
 		Play(0, ("Meteor", 1));
 		Tap("Attack/MeteorBooster");
 		Assert.True(Find("@PolyNav2D").GetComponent<PolygonCollider2D>().enabled);
+		// aiming with no finger down
+		Engine.Frame();
+		Assert.DoesNotContain(log, line => line.StartsWith("ArgumentException"));
 		Tap("Attack/MeteorBooster");
 		Assert.False(Find("@PolyNav2D").GetComponent<PolygonCollider2D>().enabled);
 		TapAt(Vector3.zero);
@@ -236,6 +255,8 @@ public class BattleTests
 		Engine.Run(1);
 		Enemy enemy = Enemy.enemies[0];
 		Tap("Attack/QuagmireBooster");
+		Engine.Frame();
+		Assert.DoesNotContain(log, line => line.StartsWith("ArgumentException"));
 		TapAt(enemy.transform.position + Vector3.right * 0.3f);
 		Assert.Equal(1, PlayerPrefs.GetInt("Quagmire"));
 		Assert.Equal("1", Text("Attack/QuagmireBooster/Count"));

@@ -93,6 +93,8 @@ public class DuelTests
 		Online();
 		string name = BuildTower();
 		GameObject connecter = Find("PhotonConnecter(Clone)");
+		// a scene view with no instantiation data, found before the tower
+		new GameObject("SceneView").AddComponent<PhotonView>();
 		PhotonNetwork.Receive(connecter, "UpdateTower", name);
 		Assert.Equal(1, Find("Tower1(Clone)").GetComponent<Attack>().level);
 		PhotonNetwork.Receive(connecter, "DeleteTower", name);
@@ -104,7 +106,7 @@ public class DuelTests
 		PhotonNetwork.Receive(Find("HeroPvp(Clone)"), "ResetPosition", new Vector3(1, 1, 0));
 		Assert.Equal(new Vector3(1, 1, 0), Find("HeroPvp(Clone)").transform.position);
 		PhotonNetwork.Receive(connecter, "UpdateNewPlayer", true);
-		Engine.Frame();
+		Engine.Run(3.5f);
 		Assert.True(Active("Victory/Win"));
 	}
 
@@ -113,7 +115,7 @@ public class DuelTests
 	{
 		Online();
 		PhotonNetwork.OpponentLeft();
-		Engine.Frame();
+		Engine.Run(3.5f);
 		Assert.True(Active("Victory/Win"));
 		Assert.False(Active("Victory/ButtonsArea/Next"));
 		Assert.False(PhotonNetwork.connected);

@@ -69,6 +69,18 @@ public class MenuTests
 		Engine.Run(7);
 		Assert.Equal(10, UIResources.instance.Mana);
 		Assert.False(Active("World"));
+		// mana spent during the 1.5 s delay: the panel, and the button ready for a new tap
+		Tap("NoManaPanel/Close");
+		UIResources.instance.Mana = 20;
+		Tap("Levels/Level1");
+		UIResources.instance.Mana = 10;
+		Engine.Run(2);
+		Assert.True(Active("NoManaPanel"));
+		Tap("NoManaPanel/Close");
+		UIResources.instance.Mana = 20;
+		Tap("Levels/Level1");
+		Engine.Run(7);
+		Assert.True(Active("World"));
 	}
 
 	[Fact]
@@ -228,7 +240,7 @@ public class MenuTests
 	{
 		Play(0);
 		WorldController.lives = 0;
-		Engine.Run(1);
+		Engine.Run(3.5f);
 		Assert.True(Active("Victory/Lose"));
 		Assert.Equal("0", Text("Victory/Coins"));
 		Assert.Equal(150, UIResources.instance.Gold);

@@ -45,6 +45,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return down; }
 		public static bool GetMouseButtonUp(int button) { return up; }
 		public static bool GetKey(KeyCode k) { return key == k; }
+		public static int touchCount { get { return touching ? 1 : 0; } }
 		public static Touch GetTouch(int index)
 		{
 			if (!touching || index != 0) throw new System.ArgumentException("Index out of bounds.");
