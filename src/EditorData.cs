@@ -18,10 +18,10 @@ public class EditorData {
 	/// old data.
 	/// </summary>
 	public static void GetAllData(){
-		TextAsset o = (TextAsset)Resources.Load("TD");
-		XmlSerializer sereal = new XmlSerializer(typeof(BaseData));
+		TextAsset asset = (TextAsset)Resources.Load("TD");
+		XmlSerializer serializer = new XmlSerializer(typeof(BaseData));
 		// A root of any type other than BaseData leaves baseData null because of the as cast.
-		baseData = sereal.Deserialize(new StringReader(o.text)) as BaseData;
+		baseData = serializer.Deserialize(new StringReader(asset.text)) as BaseData;
 	}
 	
 	/// <summary>

@@ -88,14 +88,14 @@ public class MapInput : MonoBehaviour
 		if (sr == null) 
 		  return;
 
-		var ww = 20.48f;
+		var width = 20.48f;
 
 		transform.localScale = Vector3.one * 0.65f;
 
-		var wwWorldScreenHeight = Camera.main.orthographicSize * 2f;
-		var wwWorldScreenWidth = wwWorldScreenHeight / Screen.height * Screen.width;
+		var worldScreenHeight = Camera.main.orthographicSize * 2f;
+		var worldScreenWidth = worldScreenHeight / Screen.height * Screen.width;
 
-		var scale = 0.65f / (wwWorldScreenWidth / ww);
+		var scale = 0.65f / (worldScreenWidth / width);
 
         Camera.main.orthographicSize = (4.992f * scale);
 	}

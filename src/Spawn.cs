@@ -87,11 +87,11 @@ public class Spawn : MonoBehaviour
     void Start()
     {
 
-        foreach (var Wav in waves)
+        foreach (var wave in waves)
         {
-            foreach (var Wav2 in Wav.interval)
+            foreach (var waveEnemy in wave.interval)
             {
-                Wav2.enemy.GetComponent<Enemy>().speed = Wav2.speed;
+                waveEnemy.enemy.GetComponent<Enemy>().speed = waveEnemy.speed;
             }
         }
 
@@ -200,12 +200,12 @@ public class Spawn : MonoBehaviour
 
     private IEnumerator SpawnInterval(WaveEnemy[] interval)
     {
-        foreach (WaveEnemy enemies in interval)
+        foreach (WaveEnemy waveEnemy in interval)
         {
-            for (int i = 0; i < enemies.count; i++)
+            for (int i = 0; i < waveEnemy.count; i++)
             {
-                enemies.enemy.GetComponent<Enemy>().speed = enemies.speed;
-                SpawnEnemy(enemies.enemy);
+                waveEnemy.enemy.GetComponent<Enemy>().speed = waveEnemy.speed;
+                SpawnEnemy(waveEnemy.enemy);
                 yield return new WaitForSeconds(1);
             }
         }

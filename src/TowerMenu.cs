@@ -11,7 +11,7 @@ public class TowerMenu : MonoBehaviour {
 	public Sprite lockSprite;
 	
 	public Attack tower;
-	private bool isAvaliable;
+	private bool isAvailable;
 
 	public GameObject CoinsError;
 
@@ -22,15 +22,15 @@ public class TowerMenu : MonoBehaviour {
 		// tower
 		this.tower = tower;
 		
-		// avaliable
+		// available
 		if (isUpgrade) {
-			isAvaliable = tower.level < PlayerPrefs.GetInt("Tower"+tower.id);
+			isAvailable = tower.level < PlayerPrefs.GetInt("Tower"+tower.id);
 			
 			// display
-			button.sprite = isAvaliable ? upgradeSprite : lockSprite;
-			costLabel.text = isAvaliable ? "Upgrade " + tower.cost[tower.level+1] : string.Empty;
+			button.sprite = isAvailable ? upgradeSprite : lockSprite;
+			costLabel.text = isAvailable ? "Upgrade " + tower.cost[tower.level+1] : string.Empty;
 		} else {
-			isAvaliable = true;
+			isAvailable = true;
 			costLabel.text = "Sell " + tower.spended;
 		}
 	}
@@ -49,7 +49,7 @@ public class TowerMenu : MonoBehaviour {
 		}
 
 		// can't (upgrade)
-		if (!isAvaliable) return;
+		if (!isAvailable) return;
 		
 		//Sound
 		GameSoundController.instance.PlayButton();

@@ -8,7 +8,7 @@ public class UIPause : MonoBehaviour {
 	
 	public GameObject panel;
 
-	private int maxEnergy;
+	private int energy;
 	public static bool isPause;
 	public GameObject exitPanel;
 
@@ -21,7 +21,7 @@ public class UIPause : MonoBehaviour {
 	}
 
 	void Start () {
-		maxEnergy = EnergyController.instance.GetEnergy();
+		energy = EnergyController.instance.GetEnergy();
 	}
 	
 	// public
@@ -74,17 +74,17 @@ public class UIPause : MonoBehaviour {
 		GameSoundController.instance.PlayButton();
 		
 		// error
-		if (maxEnergy < price) {
+		if (energy < price) {
 			panel.SetActive(true);
 			return;
 		}
 		
 		// sub
 		Debug.Log("Mana Before : " + UIResources.instance.Mana);
-		Debug.Log("Energy Before : " + maxEnergy);
+		Debug.Log("Energy Before : " + energy);
 		EnergyController.instance.SubtractEnergy(price);
-		maxEnergy -= price;
-		Debug.Log("Energy Before : " + maxEnergy);
+		energy -= price;
+		Debug.Log("Energy Before : " + energy);
 		
 		// next
 		gameObject.SetActive(false);

@@ -99,36 +99,36 @@ public class WorldController : MonoBehaviour
 
             // Assumes exactly two PolyNav2D maps exist in the duel world; fewer throws here. Find
             // order is not guaranteed, and the offline duel takes [0] as current.
-            PolyNav2D[] comp2 = FindObjectsOfType<PolyNav2D>();
-            PolyNav2D.current = comp2[0];
-            PolyNav2D.Second = comp2[1];
+            PolyNav2D[] maps = FindObjectsOfType<PolyNav2D>();
+            PolyNav2D.current = maps[0];
+            PolyNav2D.Second = maps[1];
 
 
             // SelectedHero 0 loads "Hero"/"HeroPvp"; any other n loads the numbered prefab n+1,
             // e.g. 2 gives "Hero3" and "HeroPvp3".
-            int selectedhero = PlayerPrefs.GetInt("SelectedHero", 0);
+            int selectedHero = PlayerPrefs.GetInt("SelectedHero", 0);
 
-            if (selectedhero == 0)
+            if (selectedHero == 0)
             {
 
-                GameObject pvpheros = Instantiate(Resources.Load("Heroes/HeroPvp")) as GameObject;
-                pvpheros.GetComponent<HeroController>().healthBar2 = healthBar;
-                pvpheros.SetActive(true);
-                pvpheros.tag = "heropvp2";
-                HeroController.pvpinstance = pvpheros.GetComponent<HeroController>();
+                GameObject pvpHero = Instantiate(Resources.Load("Heroes/HeroPvp")) as GameObject;
+                pvpHero.GetComponent<HeroController>().healthBar2 = healthBar;
+                pvpHero.SetActive(true);
+                pvpHero.tag = "heropvp2";
+                HeroController.pvpinstance = pvpHero.GetComponent<HeroController>();
             }
             else
             {
-                GameObject pvpheros = Instantiate(Resources.Load("Heroes/HeroPvp" + (selectedhero + 1))) as GameObject;
-                pvpheros.GetComponent<HeroController>().healthBar2 = healthBar;
-                pvpheros.SetActive(true);
-                pvpheros.tag = "heropvp2";
-                HeroController.pvpinstance = pvpheros.GetComponent<HeroController>();
+                GameObject pvpHero = Instantiate(Resources.Load("Heroes/HeroPvp" + (selectedHero + 1))) as GameObject;
+                pvpHero.GetComponent<HeroController>().healthBar2 = healthBar;
+                pvpHero.SetActive(true);
+                pvpHero.tag = "heropvp2";
+                HeroController.pvpinstance = pvpHero.GetComponent<HeroController>();
             }
 
 
 
-            if (selectedhero == 0)
+            if (selectedHero == 0)
             {
 
                 currentHero = Instantiate(Resources.Load("Heroes/Hero")) as GameObject;
@@ -138,7 +138,7 @@ public class WorldController : MonoBehaviour
             }
             else
             {
-                currentHero = Instantiate(Resources.Load("Heroes/Hero" + (selectedhero + 1))) as GameObject;
+                currentHero = Instantiate(Resources.Load("Heroes/Hero" + (selectedHero + 1))) as GameObject;
                 currentHero.GetComponent<HeroController>().healthBar2 = healthBar;
                 HeroController.instance = currentHero.GetComponent<HeroController>();
                 // PVPState.selectedHero1 is set only for a non-zero selection.
@@ -168,10 +168,10 @@ public class WorldController : MonoBehaviour
             attack.SetActive(false);
             mudBoard.SetActive(false);
 
-            PolyNav2D[] comp2 = FindObjectsOfType<PolyNav2D>();
+            PolyNav2D[] maps = FindObjectsOfType<PolyNav2D>();
             // The online duel uses the opposite map order from the offline duel, [1] as current.
-            PolyNav2D.current = comp2[1];
-            PolyNav2D.Second = comp2[0];
+            PolyNav2D.current = maps[1];
+            PolyNav2D.Second = maps[0];
 
 
 
@@ -179,9 +179,9 @@ public class WorldController : MonoBehaviour
 
             // Both branches below load the same "Hero" and "HeroPvp" prefabs whatever
             // HeroUI.pvpHero holds.
-            int selectedhero1 = HeroUI.pvpHero;
+            int otherHero = HeroUI.pvpHero;
 
-            if (selectedhero1 == 0)
+            if (otherHero == 0)
             {
 
                 currentHero = Instantiate(Resources.Load("Heroes/Hero")) as GameObject;
@@ -200,7 +200,7 @@ public class WorldController : MonoBehaviour
             currentHero.tag = "heropvp1";
             currentHero.layer = 8;
 
-            if (selectedhero1 == 0)
+            if (otherHero == 0)
             {
                 GameObject pvpHero = Instantiate(Resources.Load("Heroes/HeroPvp")) as GameObject;
                 pvpHero.GetComponent<HeroController>().healthBar2 = healthBar;
@@ -309,8 +309,8 @@ public class WorldController : MonoBehaviour
 
 
                 default:
-                    int selectedhero = PlayerPrefs.GetInt("SelectedHero", 0);
-                    if (selectedhero == 0)
+                    int selectedHero = PlayerPrefs.GetInt("SelectedHero", 0);
+                    if (selectedHero == 0)
                     {
 
                         currentHero = Instantiate(Resources.Load("Heroes/Hero")) as GameObject;
@@ -318,7 +318,7 @@ public class WorldController : MonoBehaviour
                     }
                     else
                     {
-                        currentHero = Instantiate(Resources.Load("Heroes/Hero" + (selectedhero + 1))) as GameObject;
+                        currentHero = Instantiate(Resources.Load("Heroes/Hero" + (selectedHero + 1))) as GameObject;
                         currentHero.GetComponent<HeroController>().healthBar2 = healthBar;
                     }
                     currentHero.SetActive(true);
