@@ -49,10 +49,10 @@ public static class Program {
 
 	// every active text, in the order the objects were made
 	static void Show () {
-		Component[] texts = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>();
-		Component[] meshes = UnityEngine.Object.FindObjectsOfType<TextMesh>();
-		for (int i = texts.Length - 1; i >= 0; i--) Console.WriteLine(Path(texts[i].transform) + ": " + ((UnityEngine.UI.Text)texts[i]).text);
-		for (int i = meshes.Length - 1; i >= 0; i--) Console.WriteLine(Path(meshes[i].transform) + ": " + ((TextMesh)meshes[i]).text);
+		UnityEngine.UI.Text[] texts = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>();
+		TextMesh[] meshes = UnityEngine.Object.FindObjectsOfType<TextMesh>();
+		for (int i = texts.Length - 1; i >= 0; i--) Console.WriteLine(Path(texts[i].transform) + ": " + texts[i].text);
+		for (int i = meshes.Length - 1; i >= 0; i--) Console.WriteLine(Path(meshes[i].transform) + ": " + meshes[i].text);
 	}
 
 	static string Path (Transform t) {

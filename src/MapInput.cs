@@ -56,14 +56,10 @@ public class MapInput : MonoBehaviour
 	{
 		Vector3 p = Camera.main.transform.position;
 		Camera.main.transform.position = Vector3.zero;
-		Renderer render = gameObject.GetComponent<Renderer>();
 		float cameraHeight = Camera.main.orthographicSize;
-		float cameraWidth = cameraHeight * (Screen.width / (float)Screen.height) * 1.1f;
-		float width = 13.3f;
 		float height = 10;
-    	Vector2 wh = new Vector2(width, height);
-    	minY = cameraHeight - wh.y / 2.0f;
-    	maxY = wh.y / 2.0f - cameraHeight;
+    	minY = cameraHeight - height / 2.0f;
+    	maxY = height / 2.0f - cameraHeight;
     	Camera.main.transform.position = p;
 	}
 	

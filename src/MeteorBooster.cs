@@ -41,7 +41,7 @@ public class MeteorBooster : MonoBehaviour {
 				RaycastHit2D hit;
 				// The raycast only hits layer 4. A hit tagged "mudboard" is rejected with the
 				// booster still selected and no charge used.
-				hit = Physics2D.Raycast ((Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero, Mathf.Infinity, 1<<4);
+				hit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero, Mathf.Infinity, 1<<4);
 				if (hit.transform == null)
 					return;
 				if (hit.collider.gameObject.tag == "mudboard") {

@@ -40,7 +40,7 @@ public class QuagmireBooster : MonoBehaviour {
 				
 				RaycastHit2D hit;
 				
-				hit = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, Mathf.Infinity, 1<<4);
+				hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, Mathf.Infinity, 1<<4);
 				if (hit.transform == null)
 					return;
 				

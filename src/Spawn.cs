@@ -213,7 +213,7 @@ public class Spawn : MonoBehaviour
 
     private void SpawnEnemy(GameObject enemyPrefab)
     {
-        Enemy e = ((GameObject)Instantiate(enemyPrefab)).GetComponent<Enemy>();
+        Enemy e = Instantiate(enemyPrefab).GetComponent<Enemy>();
         e.transform.position = this.transform.position;
         e.level = level;
         spawnedCount++;

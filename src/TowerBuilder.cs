@@ -55,7 +55,7 @@ public class TowerBuilder : MonoBehaviour
             }
             else
             {
-                tower = ((GameObject)Instantiate(towerPrefab)).GetComponent<Tower>();
+                tower = Instantiate(towerPrefab).GetComponent<Tower>();
             }
 
             tower.flag = FlagClick.currentFlag;

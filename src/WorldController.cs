@@ -69,19 +69,8 @@ public class WorldController : MonoBehaviour
 		// old scene.
 		Enemy.enemies.Clear();
 
-        int volume = 0;
-
         // The stored "isSound" flag is inverted: 0 (the default) means sound on, volume 1.
-        if (PlayerPrefs.GetInt("isSound", 0) == 0)
-        {
-            volume = 1;
-        }
-        else
-        {
-            volume = 0;
-        }
-
-        AudioListener.volume = volume;
+        AudioListener.volume = PlayerPrefs.GetInt("isSound", 0) == 0 ? 1 : 0;
 
 
         if (isPVP && !isOnline)
