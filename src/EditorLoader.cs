@@ -8,8 +8,7 @@ public class EditorLoader : MonoBehaviour {
 	void Awake(){
 		// Restores normal speed in case an earlier screen left the game paused.
 		Time.timeScale = 1;
-		// Negative one keeps the screen from sleeping.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 	
 	void Start () {

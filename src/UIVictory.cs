@@ -129,7 +129,7 @@ public class UIVictory : MonoBehaviour {
 			return;
 		}
 		GameSoundController.instance.PlayButton ();
-		if(UIResources.instance.Mana < 10 + WorldInput.level + 1){
+		if(UIResources.instance.Mana < mana){
 			panel.SetActive(true);
 			Close();
 			return;
