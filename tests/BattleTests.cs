@@ -10,7 +10,7 @@ public class BattleTests
 	static void Build(string flag, int tower) { Open(flag); Tap("TowerBuilder(Clone)/Build" + tower); }
 
 	[Fact]
-	public void B1_Setup_WorldHeroLivesGoldVolumeTutorial()
+	public void Setup_WorldHeroLivesGoldVolumeTutorial()
 	{
 		Play(1, ("isSound", 1));
 		Engine.Frame();
@@ -25,7 +25,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B1_Hero_NoneOnLevel1_ChosenWhereNoCase()
+	public void Hero_NoneOnLevel1_ChosenWhereNoCase()
 	{
 		Play(0);
 		Assert.Null(Object.FindObjectOfType<HeroController>());
@@ -34,7 +34,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B2_Waves_OneEnemyASecondNextWaveWhenAllGone()
+	public void Waves_OneEnemyASecondNextWaveWhenAllGone()
 	{
 		Play(0);
 		// the second wave's enemies, of the same prefab, are faster
@@ -56,7 +56,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B3_EnemyAtExit_CostsALife()
+	public void EnemyAtExit_CostsALife()
 	{
 		Play(0);
 		Engine.Run(12.5f);
@@ -72,7 +72,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B4_Build_FlagOpensBuilderButtonBuildsTower()
+	public void Build_FlagOpensBuilderButtonBuildsTower()
 	{
 		Play(0);
 		Tap("Flag3");
@@ -95,7 +95,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B4_TooLittleGold_ShowsCoinsError()
+	public void TooLittleGold_ShowsCoinsError()
 	{
 		Play(0);
 		WorldController.gold = 10;
@@ -105,7 +105,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B5_Tower1_HitsAndKilledEnemyPaysGold()
+	public void Tower1_HitsAndKilledEnemyPaysGold()
 	{
 		Play(0);
 		Build("Flag1", 1);
@@ -117,7 +117,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B5_Tower2GlueAndTower3Beam()
+	public void Tower2GlueAndTower3Beam()
 	{
 		Play(10);
 		Build("Flag1", 2);
@@ -132,7 +132,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B5_Tower4_HitsGroundEnemiesWithin1()
+	public void Tower4_HitsGroundEnemiesWithin1()
 	{
 		Play(10);
 		Build("Flag4", 4);
@@ -145,7 +145,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B6_UpgradeAndSell()
+	public void UpgradeAndSell()
 	{
 		Play(0, ("Tower0", 1));
 		Build("Flag1", 1);
@@ -168,7 +168,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B6_UpgradeWithTooLittleGold_ShowsCoinsError()
+	public void UpgradeWithTooLittleGold_ShowsCoinsError()
 	{
 		Play(0, ("Tower0", 1));
 		Build("Flag1", 1);
@@ -180,7 +180,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B7_Hero_ShootsIsShotWalksAndIdles()
+	public void Hero_ShootsIsShotWalksAndIdles()
 	{
 		Play(1);
 		HeroController hero = HeroController.instance;
@@ -204,7 +204,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B7_HeroDies_RevivesWithFullHealth()
+	public void HeroDies_RevivesWithFullHealth()
 	{
 		Play(1);
 		HeroController hero = HeroController.instance;
@@ -218,7 +218,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B8_B15_Meteor_MudboardRefusedHitsEnemiesPlaysDeath()
+	public void Meteor_MudboardRefusedHitsEnemiesPlaysDeath()
 	{
 		Play(0, ("Meteor", 1));
 		Engine.Run(3);
@@ -234,7 +234,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B8_ClickAgain_Cancels()
+	public void Meteor_ClickAgain_Cancels()
 	{
 		Play(0, ("Meteor", 1));
 		Tap("Attack/MeteorBooster");
@@ -249,7 +249,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B9_Quagmire_PlacedAtTapSlowsEnemies_NextBattleNotAiming()
+	public void Quagmire_PlacedAtTapSlowsEnemies_NextBattleNotAiming()
 	{
 		Play(0, ("Quagmire", 2));
 		Engine.Run(1);
@@ -272,7 +272,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B10_Pause_StopsTheGameBackMuteReplay()
+	public void Pause_StopsTheGameBackMuteReplay()
 	{
 		Play(0);
 		Engine.Run(1);
@@ -297,7 +297,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B10_ReplayWithTooLittleEnergy_OpensPanel()
+	public void ReplayWithTooLittleEnergy_OpensPanel()
 	{
 		Play(0);
 		UIResources.instance.Mana = 5;
@@ -308,7 +308,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B11_ListedLevel_FreezesUntilOK()
+	public void ListedLevel_FreezesUntilOK()
 	{
 		Play(2);
 		Assert.Equal(0, Time.timeScale);
@@ -319,7 +319,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B12_B13_DragScrollsTapClosesMenusScreenFits()
+	public void DragScrollsTapClosesMenusScreenFits()
 	{
 		Play(0);
 		Assert.Equal(5.01f, Camera.main.orthographicSize, 2);
@@ -334,7 +334,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B14_Space_TakesScreenshot()
+	public void Space_TakesScreenshot()
 	{
 		Play(0);
 		int before = Directory.GetFiles(".", "capture*.png").Length;

@@ -6,7 +6,7 @@ using Xunit;
 public class DataTests
 {
 	[Fact]
-	public void X1_GetAllData_ReadsNumbersAndWaves()
+	public void GetAllData_ReadsNumbersAndWaves()
 	{
 		Engine.Reset();
 		Engine.assets = null;
@@ -19,7 +19,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void X1_BadXml_ThrowsAndKeepsOldData()
+	public void BadXml_ThrowsAndKeepsOldData()
 	{
 		Engine.Reset();
 		Engine.assets = null;

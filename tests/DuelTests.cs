@@ -31,7 +31,7 @@ public class DuelTests
 	}
 
 	[Fact]
-	public void D1_Bot_TwoLanesTwoHeroesBoostersAndPauseHidden()
+	public void Bot_TwoLanesTwoHeroesBoostersAndPauseHidden()
 	{
 		Start();
 		// left over from a campaign pick of level 3, which has a new-thing panel
@@ -46,7 +46,7 @@ public class DuelTests
 	}
 
 	[Fact]
-	public void D1_PauseInDuel_OpensExitPanel()
+	public void PauseInDuel_OpensExitPanel()
 	{
 		Start();
 		Tap("Buttons/DuelButton");
@@ -58,7 +58,7 @@ public class DuelTests
 	}
 
 	[Fact]
-	public void D2_Online_ConnecterWorldLabelAndNamedTower()
+	public void Online_ConnecterWorldLabelAndNamedTower()
 	{
 		Online();
 		Assert.True(Active("PhotonConnecter(Clone)") && Active("Pvp(Clone)"));
@@ -67,7 +67,7 @@ public class DuelTests
 	}
 
 	[Fact]
-	public void D2_SendsUpgradeSellMoveAndLose()
+	public void SendsUpgradeSellMoveAndLose()
 	{
 		Online(("Tower0", 1));
 		string name = BuildTower();
@@ -88,7 +88,7 @@ public class DuelTests
 	}
 
 	[Fact]
-	public void D2_ReceivesOpponentCalls()
+	public void ReceivesOpponentCalls()
 	{
 		Online();
 		string name = BuildTower();
@@ -111,7 +111,7 @@ public class DuelTests
 	}
 
 	[Fact]
-	public void D2_OpponentLeavesWithLivesLeft_Wins()
+	public void OpponentLeavesWithLivesLeft_Wins()
 	{
 		Online();
 		PhotonNetwork.OpponentLeft();

@@ -6,7 +6,7 @@ using static Game;
 public class MenuTests
 {
 	[Fact]
-	public void M1_FirstStart_ShowsResourcesAndTutorialOnce()
+	public void FirstStart_ShowsResourcesAndTutorialOnce()
 	{
 		Start();
 		Assert.Equal(new[] { "150", "75", "25" }, new[] { Text("Resources/Gold"), Text("Resources/Mana"), Text("Resources/Crystal") });
@@ -24,7 +24,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M1_NegativeValue_IsRefusedAndNoManaOpensShop()
+	public void NegativeValue_IsRefusedAndNoManaOpensShop()
 	{
 		Start();
 		UIResources.instance.Gold = -1;
@@ -35,7 +35,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_TapLevel_SpendsManaAndLoadsIt()
+	public void TapLevel_SpendsManaAndLoadsIt()
 	{
 		Start();
 		Engine.Run(5.5f);
@@ -52,7 +52,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_LockedLevelsHiddenAndMaxLevelRed()
+	public void LockedLevelsHiddenAndMaxLevelRed()
 	{
 		Start(("Level1", 1), ("maxLevel", 1));
 		Assert.True(Active("Levels/Level2/Red"));
@@ -61,7 +61,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_TooLittleMana_OpensPanelAndSpendsNothing()
+	public void TooLittleMana_OpensPanelAndSpendsNothing()
 	{
 		Start(("Mana", 10));
 		Tap("Levels/Level1");
@@ -84,7 +84,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_OpenPanel_StopsTheLoad()
+	public void OpenPanel_StopsTheLoad()
 	{
 		Start();
 		Tap("Buttons/StoreButton");
@@ -99,7 +99,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_Drag_MovesCameraWithinBounds()
+	public void Drag_MovesCameraWithinBounds()
 	{
 		Start();
 		Engine.Drag(640, 200, 640, 400);
@@ -111,7 +111,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_Heroes_BuyAndSelect()
+	public void Heroes_BuyAndSelect()
 	{
 		Start(("Crystal", 40));
 		Tap("Buttons/HeroesButton");
@@ -129,7 +129,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_Wheel_PaysTheRewardItStopsOn()
+	public void Wheel_PaysTheRewardItStopsOn()
 	{
 		Start();
 		Tap("Buttons/WheelButton");
@@ -145,7 +145,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_TooFewCrystals_OpensStore()
+	public void TooFewCrystals_OpensStore()
 	{
 		Start(("Crystal", 4));
 		Tap("Buttons/WheelButton");
@@ -155,7 +155,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_Boosters_BoughtWithGold()
+	public void Boosters_BoughtWithGold()
 	{
 		Start(("Gold", 700));
 		Tap("Buttons/BoostersButton");
@@ -170,7 +170,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M7_TowerUpgrade_LockedRowsPriceAndMax()
+	public void TowerUpgrade_LockedRowsPriceAndMax()
 	{
 		Start(("Gold", 1500), ("Tower0", 1));
 		Tap("Buttons/TowersButton");
@@ -187,7 +187,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M8_Store_UnpaidGivesNothingPaidGives()
+	public void Store_UnpaidGivesNothingPaidGives()
 	{
 		Start();
 		Tap("Buttons/StoreButton");
@@ -205,7 +205,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M9_AfterWin_PaysByLivesThenNextCostsMana()
+	public void AfterWin_PaysByLivesThenNextCostsMana()
 	{
 		Play(0);
 		Engine.Run(90);
@@ -224,7 +224,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M9_NextAfterLevel24_MissingLevelLeavesTheEngineRunning()
+	public void NextAfterLevel24_MissingLevelLeavesTheEngineRunning()
 	{
 		Play(23);
 		WorldController.lives = 100;
@@ -236,7 +236,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M9_AfterLoss_NothingPaidAndNextOnlyCloses()
+	public void AfterLoss_NothingPaidAndNextOnlyCloses()
 	{
 		Play(0);
 		WorldController.lives = 0;
@@ -251,7 +251,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M9_HomeFromPause_ClosesWithoutPay()
+	public void HomeFromPause_ClosesWithoutPay()
 	{
 		Play(0);
 		Tap("Pause");
@@ -263,7 +263,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M10_DuelButton_NoServer_DuelsTheBot()
+	public void DuelButton_NoServer_DuelsTheBot()
 	{
 		Start();
 		Tap("Buttons/DuelButton");
